@@ -28,20 +28,21 @@ namespace RenroRex
         public abstract bool Execute(SCProcess batch, SettingsProfile settings);
 
         /// <summary>
-        /// The IActivity overload is not implemented here and always throws. Derived plugins
-        /// implement the abstract overload that takes an SCProcess.
+        /// The host's call: wraps the host's process in an SCProcess, sets it as Batch and runs
+        /// the abstract overload that derived plugins implement.
         /// </summary>
         public bool Execute(IDocumentProcess docProcess, SettingsProfile settings, IFieldPopulator pop)
         {
-            throw new NotImplementedException();
+            var batch = new SCProcess();
+            batch.Initialize(docProcess);
+            Batch = batch;
+            return Execute(batch, settings);
         }
         /// <summary>
-        /// Dispose always throws NotImplementedException. A using block or any explicit Dispose
-        /// call on a derived plugin therefore raises that exception.
+        /// The plugin holds nothing to release.
         /// </summary>
         public void Dispose()
         {
-            throw new NotImplementedException();
         }
     }
 }

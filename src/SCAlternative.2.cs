@@ -10,7 +10,7 @@ namespace RenroRex;
 /// Script-facing wrapper over an alternative value of a field result. Setters write straight
 /// through to the wrapped alternative, so changes are visible to whatever holds that same object.
 /// </summary>
-public class SCAlternative
+public partial class SCAlternative
 {
 
     internal IAlternative Alternative;

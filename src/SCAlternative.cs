@@ -9,25 +9,12 @@ namespace RenroRex
     /// cast Result to ISearchResult, so Result must implement that interface as well as
     /// IAlternative.
     /// </summary>
-    public class SCAlternative
+    public partial class SCAlternative
     {
-        #region constructors
-        public SCAlternative()
-        {
-        }
-
         /// <summary>
-        /// If o is not an IAlternative, Result ends up null, and every property then throws on
-        /// access.
+        /// The same object as Alternative, under the name this part reads it by.
         /// </summary>
-        public SCAlternative(object o)
-        {
-            Result = o as IAlternative;
-        }
-
-        #endregion constructors
-
-        internal IAlternative Result;
+        internal IAlternative Result { get => Alternative; set => Alternative = value; }
 
         /// <summary>
         /// Document name
@@ -80,21 +67,6 @@ namespace RenroRex
         /// A list of words that describes the position of the extracted data.
         /// </summary>
         public List<SCCharacter> WordList => SCCharacter.GetCharacterList(Result.WordList);
-
-        /// <summary>
-        /// The confidence level of the alternative in scale from 1-15.
-        /// </summary>
-        public int Confidence
-        {
-            get
-            {
-                return Result.Confidence;
-            }
-            set
-            {
-                Result.Confidence = value;
-            }
-        }
 
         /// <summary>
         /// The confidence level of the alternative in percentage.
@@ -289,24 +261,6 @@ namespace RenroRex
             set
             {
                 ((ISearchResult)Result).SearchRow = value;
-            }
-        }
-
-        /// <summary>
-        /// The extracted value. 
-        /// The value is returned trimmed and without any suffixes according to the extraction pattern.
-        /// The Value property is used to set the Extracted value, but also updates the SCRowValue to OCRLevel.Old.
-        /// The Value property should only be used if no suffix is set in the extraction pattern.
-        /// </summary>
-        public string Value
-        {
-            get
-            {
-                return ((ISearchResult)Result).Value;
-            }
-            set
-            {
-                ((ISearchResult)Result).Value = value;
             }
         }
 

@@ -24,7 +24,23 @@ public enum LocatorTypes {
   SignatureLocator = 15,
   SelectionList = 16,
   SelectionListModel = 17,
-  OnnxClassifier = 18
+  OnnxClassifier = 18,
+  List = 19,
+  Oriented = 20,
+  LineItem = 21,
+  Barcode2D = 22,
+  Generic = 23,
+  Invoice = 24,
+  ClassificationCaseInsensitive = 25,
+  Fingerprint = 26,
+  UnsupervisedFingerprint = 27,
+  // The short names that SCLocator uses for the members above.
+  Table = TableLocator,
+  Zone = ZoneLocator,
+  Database = DatabaseLocator,
+  Trainable = TrainableLocator,
+  FunctionFile = FunctionFileLocator,
+  Classification = Classifier
 }
 
 /// <summary>

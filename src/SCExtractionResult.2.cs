@@ -7,9 +7,12 @@ namespace RenroRex {
 	/// Wraps one extraction result for scripts. Every member reads or writes the wrapped result
 	/// directly, so changes made here change the live result.
 	/// </summary>
-	public class SCExtractionResult {
+	public partial class SCExtractionResult {
 
-		internal IExtractionResult ExtractionResult;
+		/// <summary>
+		/// The wrapped result, the same object as Result of the other part.
+		/// </summary>
+		internal IExtractionResult ExtractionResult { get => Result as IExtractionResult; set => Result = value; }
 
 		public void Initialize(object o) {
 			// A soft cast: an object that is not an IExtractionResult leaves the wrapper null, and

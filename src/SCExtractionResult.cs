@@ -8,7 +8,7 @@ namespace RenroRex
     /// Adds table and source-image data on top of SCAlternative. The inherited Result field is cast
     /// to IExtractionResult on each access, so it must actually hold an IExtractionResult.
     /// </summary>
-    public class SCExtractionResult : SCAlternative
+    public partial class SCExtractionResult : SCAlternative
     {
         #region constructors
         public SCExtractionResult() { }

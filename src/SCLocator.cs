@@ -213,8 +213,7 @@ namespace RenroRex
                 case LocatorTypes.Trainable:
                 case LocatorTypes.FunctionFile:
                 case LocatorTypes.Nlp:
-                // The plain Classification type is absent from this list and throws, even though
-                // Alternatives does support it.
+                case LocatorTypes.Classification:
                 case LocatorTypes.ClassificationCaseInsensitive:
                 case LocatorTypes.Fingerprint:
                 case LocatorTypes.UnsupervisedFingerprint:
@@ -272,6 +271,7 @@ namespace RenroRex
                     case LocatorTypes.Trainable:
                     case LocatorTypes.FunctionFile:
                     case LocatorTypes.Nlp:
+                    case LocatorTypes.Classification:
                     case LocatorTypes.ClassificationCaseInsensitive:
                     case LocatorTypes.Fingerprint:
                     case LocatorTypes.UnsupervisedFingerprint:

@@ -31,7 +31,7 @@ namespace RenroRex
         /// <summary>
         /// The region parameters for the specific zone 
         /// </summary>
-        public SCRegion Region => new() { LocX = Field.Region.LocX, LocY = Field.Region.LocY, Width = Field.Region.Width, Height= Field.Region.Height, SearchablePages = Field.Region.SearchablePages};
+        public SCRegion Region => new() { Region = Field.Region };
 
         /// <summary>
         /// The name of the zone locator field

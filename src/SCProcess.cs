@@ -158,7 +158,7 @@ namespace RenroRex
 			// copy in InsertedFilesFolder.
 			DocProcess.Attachments.Add(new WorkflowDocument(Path.GetFileName(filePath), fileName)
 			{
-				OriginType = OriginTypes.Inserted,
+				OriginType = SCDocument.OriginTypes.InsertedFile,
 				ExtractionResults = new ExtractionResults()
 			});
 
@@ -187,7 +187,7 @@ namespace RenroRex
 			File.Copy(filePath, fileName);
 			DocProcess.Attachments.Insert(index, new WorkflowDocument(Path.GetFileName(filePath), fileName)
 			{
-				OriginType = OriginTypes.Inserted,
+				OriginType = SCDocument.OriginTypes.InsertedFile,
 				ExtractionResults = new ExtractionResults()
 			});
 
@@ -228,7 +228,7 @@ namespace RenroRex
 			// parent holds.
 			var doc = new WorkflowDocument(Path.GetFileName(filePath), fileName)
 			{
-				OriginType = OriginTypes.Inserted,
+				OriginType = SCDocument.OriginTypes.InsertedFile,
 				ExtractionResults = new ExtractionResults(),
 				Parent = parent.Document,
 
