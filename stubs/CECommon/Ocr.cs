@@ -1,5 +1,5 @@
 // Stand-in for the host application's common library (CECommon): recognition results. Positions
-// are fractions of the page; the texts are derived from the words and chars.
+// are fractions of the page; the boxes and texts of lines and blocks are derived from their words.
 using System.Text.Json.Serialization;
 using RenroRex;
 
@@ -33,8 +33,33 @@ namespace CECommon.Structures
         }
     }
 
-    /// <summary>Position on a page; Right and Bottom follow from the others.</summary>
-    public abstract class OcrArea
+    /// <summary>Lines and blocks: their box is the box of their words.</summary>
+    public abstract class OcrWordGroup
+    {
+        public int PageIndex { get; set; }
+        public List<OcrWord> Words { get; set; } = new();
+        [JsonIgnore] public double Left => Words.Count == 0 ? 0 : Words.Min(p => p.Left);
+        [JsonIgnore] public double Top => Words.Count == 0 ? 0 : Words.Min(p => p.Top);
+        [JsonIgnore] public double Right => Words.Count == 0 ? 0 : Words.Max(p => p.Right);
+        [JsonIgnore] public double Bottom => Words.Count == 0 ? 0 : Words.Max(p => p.Bottom);
+        [JsonIgnore] public double Width => Right - Left;
+        [JsonIgnore] public double Height => Bottom - Top;
+        [JsonIgnore] public string Text => string.Join(" ", Words.Select(p => p.Text));
+
+        internal bool SamePlace(OcrWordGroup other) => other.PageIndex == PageIndex && other.Left == Left && other.Top == Top && other.Right == Right && other.Bottom == Bottom;
+    }
+
+    public class OcrLine : OcrWordGroup
+    {
+        [JsonIgnore] public OcrChar FirstUnconfidentChar => Words.Select(p => p.FirstUnconfidentChar).FirstOrDefault(p => p != null);
+    }
+
+    public class OcrBlock : OcrWordGroup
+    {
+    }
+
+    /// <summary>A recognised word; positions are fractions of the page.</summary>
+    public class OcrWord
     {
         public double Top { get; set; }
         public double Left { get; set; }
@@ -43,25 +68,6 @@ namespace CECommon.Structures
         [JsonIgnore] public double Right => Left + Width;
         [JsonIgnore] public double Bottom => Top + Height;
         public int PageIndex { get; set; }
-
-        internal bool SamePlace(OcrArea other) => other.PageIndex == PageIndex && other.Top == Top && other.Left == Left && other.Width == Width && other.Height == Height;
-    }
-
-    public class OcrLine : OcrArea
-    {
-        public List<OcrWord> Words { get; set; } = new();
-        [JsonIgnore] public string Text => string.Join(" ", Words.Select(p => p.Text));
-        [JsonIgnore] public OcrChar FirstUnconfidentChar => Words.Select(p => p.FirstUnconfidentChar).FirstOrDefault(p => p != null);
-    }
-
-    public class OcrBlock : OcrArea
-    {
-        public List<OcrWord> Words { get; set; } = new();
-        [JsonIgnore] public string Text => string.Join(" ", Words.Select(p => p.Text));
-    }
-
-    public class OcrWord : OcrArea
-    {
         public int BlockIndex { get; set; }
         public string Text { get; set; }
         public int Orientation { get; set; }
@@ -70,6 +76,8 @@ namespace CECommon.Structures
         public List<OcrChar> Chars { get; set; }
         /// <summary>The first char the recognition marked as suspicious.</summary>
         [JsonIgnore] public OcrChar FirstUnconfidentChar => Chars?.FirstOrDefault(p => p.IsSuspicious);
+
+        internal bool SamePlace(OcrWord other) => other.PageIndex == PageIndex && other.Left == Left && other.Top == Top && other.Width == Width && other.Height == Height;
     }
 
     public class OcrChar

@@ -34,10 +34,5 @@ internal static class Host
 
     public static OcrWord Word(string text, double left, double top, int page = 0) => new() { Text = text, Left = left, Top = top, Width = 0.1, Height = 0.02, PageIndex = page };
 
-    public static OcrLine Line(int page, params OcrWord[] words) => new()
-    {
-        Left = words.Min(p => p.Left), Top = words.Min(p => p.Top), PageIndex = page,
-        Width = words.Max(p => p.Right) - words.Min(p => p.Left), Height = words.Max(p => p.Bottom) - words.Min(p => p.Top),
-        Words = words.ToList(),
-    };
+    public static OcrLine Line(int page, params OcrWord[] words) => new() { PageIndex = page, Words = words.ToList() };
 }
