@@ -220,7 +220,6 @@ namespace CECommon.Structures
     public class Activity
     {
         public Guid Id { get; set; } = Guid.NewGuid();
-        public string Name { get; set; }
     }
 
     public class ProgressMessage

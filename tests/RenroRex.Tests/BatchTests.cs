@@ -106,8 +106,8 @@ public class BatchTests
     public void Job4_InsertAndRemoveDocumentsCountedPerActivity()
     {
         var (process, batch) = Host.NewBatch("a.pdf", "b.tif");
-        var import = new Activity { Name = "Import" };
-        var script = new Activity { Name = "Script" };
+        var import = new Activity();
+        var script = new Activity();
         process.ISelectedWorkflow.IndependantActivities.AddRange(new[] { import, script });
         process.CurrentActivityId = script.Id;
         var source = Host.NewFolder();
