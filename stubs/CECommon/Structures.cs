@@ -71,8 +71,6 @@ namespace CECommon.Structures
     /// <summary>One file of a document, with its validation images and recognition results.</summary>
     public class Medium
     {
-        public Medium() { }
-
         /// <summary>The page count of a PDF is read from its page objects; other files count one page.</summary>
         public Medium(string fileName)
         {
