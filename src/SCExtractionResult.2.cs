@@ -263,12 +263,11 @@ namespace RenroRex {
 		/// </summary>
 		public bool BoolValue {
 			get {
-				// Null, blank, "0" and "False" give false; any other text gives true. The "False"
-				// test is case-sensitive, so "false" gives true.
+				// Null, blank, "0" and "False" in any case give false; any other text gives true.
 				if (
 					!string.IsNullOrWhiteSpace(ExtractionResult.Value) &&
 					!ExtractionResult.Value.Equals("0") &&
-					!ExtractionResult.Value.Equals(bool.FalseString)) {
+					!ExtractionResult.Value.Equals(bool.FalseString, StringComparison.OrdinalIgnoreCase)) {
 					return true;
 				} else {
 					return false;
@@ -348,15 +347,12 @@ namespace RenroRex {
 					ExtractionResult.Alternatives.Add(alternative.Alternative);
 				}
 				ExtractionResult.Alternatives[0] = alternative.Alternative;
-				// Here clearZones takes effect only without a reset. A reset keeps the zone of the
-				// passed alternative.
-				if (clearZones) {
-					ExtractionResult.Alternatives.First().Line = null;
-				}
 			}
-			// Unlike SetValue, isValid false changes only alternatives that already have a rule
-			// result.
-			foreach (CECommon.Interfaces.IAlternative alt in ExtractionResult.Alternatives.Where(p => { return p.IsValidationRuleValid != null; })) {
+			if (clearZones) {
+				ExtractionResult.Alternatives.First().Line = null;
+			}
+			// As in SetValue, isValid false marks every alternative invalid.
+			foreach (CECommon.Interfaces.IAlternative alt in ExtractionResult.Alternatives.Where(p => { return !isValid || p.IsValidationRuleValid != null; })) {
 				alt.IsValidationRuleValid = isValid;
 			}
 			foreach (IAlternative alt in ExtractionResult.Alternatives) {

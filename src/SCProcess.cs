@@ -223,16 +223,16 @@ namespace RenroRex
 			var fileName = Path.Combine(InsertedFilesFolder, $"{count}{Path.GetExtension(filePath)}");
 			File.Copy(filePath, fileName);
 
-			// Classification, field, annotation and mail metadata are taken from the parent by
-			// assignment, so reference-type values such as the lists are the same instances the
-			// parent holds.
+			// Classification, field, annotation and mail metadata are taken from the parent. The
+			// document types are copied; other reference-type values are the instances the parent
+			// holds.
 			var doc = new WorkflowDocument(Path.GetFileName(filePath), fileName)
 			{
 				OriginType = SCDocument.OriginTypes.InsertedFile,
 				ExtractionResults = new ExtractionResults(),
 				Parent = parent.Document,
 
-				DocumentTypes = parent.Document.DocumentTypes,
+				DocumentTypes = parent.Document.DocumentTypes.ToList(),
 				AnnotationOutputData = parent.Document.AnnotationOutputData,
 				DynamicFields = parent.Document.DynamicFields,
 				ImportFields = parent.Document.ImportFields,
@@ -379,7 +379,7 @@ namespace RenroRex
 		/// <summary>
 		/// The finalization logic that was applied (can be null if no logic was applied)
 		/// </summary>
-		public SCFinalizeLogic? FinalizationLogic { get => DocProcess.OverrideFinalizationLogic == null ? null : (SCFinalizeLogic)DocProcess.OverrideFinalizationLogic; set => DocProcess.OverrideFinalizationLogic = (FinalizeLogic)value; }
+		public SCFinalizeLogic? FinalizationLogic { get => DocProcess.OverrideFinalizationLogic == null ? null : (SCFinalizeLogic)DocProcess.OverrideFinalizationLogic; set => DocProcess.OverrideFinalizationLogic = (FinalizeLogic?)value; }
 		/// <summary>
 		/// Override mail target archive folder (only used if FinalizationLogic is set to FinalizeLogic.MoveToTargetFolder)
 		/// </summary>

@@ -59,7 +59,7 @@ namespace RenroRex
                 var locators = GetLocatorCollection();
                 foreach (ILocator locator in locators)
                 {
-                    result.Add(new SCLocator() { Locator = locator });
+                    result.Add(locator is IZoneLocator ? new SCLocatorZone() { Locator = locator } : new SCLocator() { Locator = locator });
                 }
                 return result;
             }
@@ -76,7 +76,7 @@ namespace RenroRex
             {
                 ILocator locator = GetLocaterByNameEvent(name);
                 if (locator != null)
-                    return new SCLocator() { Locator = locator };
+                    return locator is IZoneLocator ? new SCLocatorZone() { Locator = locator } : new SCLocator() { Locator = locator };
 
                 throw new ScriptException($"A locator with name '{name}' does not exist!");
             }

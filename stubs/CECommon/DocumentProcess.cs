@@ -104,11 +104,7 @@ namespace CECommon.Interfaces
         public void RemoveDocument(WorkflowDocument document, bool removeEmptyParent)
         {
             var parent = document.Parent;
-            if (parent == null || !parent.Children.Remove(document))
-            {
-                Attachments.Remove(document);
-                return;
-            }
+            if (Attachments.Remove(document) || parent == null || !parent.Children.Remove(document)) return;
             if (removeEmptyParent && !parent.Children.Any()) RemoveDocument(parent, removeEmptyParent);
         }
 

@@ -54,7 +54,8 @@ namespace CECommon.Interfaces
 
     /// <summary>
     /// A locator of the given type whose results a run leaves in StoredAlternatives or in the
-    /// fields of the subclasses. Execute returns null, as multi-field locators do.
+    /// fields of the subclasses. Execute returns StoredAlternatives for single-field kinds and
+    /// null for the multi-field ones.
     /// </summary>
     public class Locator : ILocator
     {
@@ -65,7 +66,8 @@ namespace CECommon.Interfaces
         public List<IAlternative> StoredAlternatives { get; set; } = new();
         public List<IExtractionPattern> Patterns { get; set; } = new();
 
-        public virtual List<IAlternative> Execute(List<string> targetText, List<WorkflowDocument> documents, int index, IProgress<ProgressMessage> progress, CancellationToken token, bool ignorePageRestrictions, string fileCriteria, IDocumentProcess process, bool isTest) => null;
+        public virtual List<IAlternative> Execute(List<string> targetText, List<WorkflowDocument> documents, int index, IProgress<ProgressMessage> progress, CancellationToken token, bool ignorePageRestrictions, string fileCriteria, IDocumentProcess process, bool isTest)
+            => this is IDatabaseLocator or ITableLocator or IZoneLocator or FieldsLocator or IFunctionFileLocator or IClassificationLocator ? null : StoredAlternatives;
     }
 
     /// <summary>Finds the matches of its enabled patterns in the text lines or the documents' OCR lines.</summary>

@@ -78,6 +78,9 @@ public class BatchTests
         Assert.Equal("Value", mail.DynamicFields.Single().Value);
         Assert.Equal("From", mail.ImportFields.Single().Name);
         Assert.Equal("a", batch.Doc("a.pdf").UserFileNameNoExtension);
+        var sibling = batch.AddDocumentWithFileToParent(Host.WriteFile(Host.NewFolder(), "att2.txt"), mail);
+        batch.ReclassifyDocument(child, "Letter");
+        Assert.Equal(new[] { "Unclassified", "Unclassified", "Letter" }, new[] { mail, sibling, child }.Select(p => string.Join(",", p.DocumentTypes)));
 
         var standalone = new SCDocument();
         Assert.Empty(standalone.Media);
@@ -128,6 +131,10 @@ public class BatchTests
         Assert.Empty(batch.Doc("a.pdf").DocumentTags);
         Assert.Equal("a", batch.Doc("a.pdf").UserFileNameNoExtension);
         Assert.NotEqual(batch.Doc("a.pdf").DocumentId, copy.DocumentId);
+        var childCopy = batch.DuplicateDocument(child);
+        batch.AddDocument(childCopy);
+        batch.RemoveDocument(childCopy);
+        Assert.Equal(5, batch.ParentDocuments.Count);
 
         batch.RemoveDocument(child);
         Assert.DoesNotContain(batch.ParentDocuments, p => p.OriginalFileName == "b.tif");
@@ -138,7 +145,7 @@ public class BatchTests
         Assert.Throws<ScriptException>(() => batch.AddDocumentWithFile(missing));
         Assert.Throws<ScriptException>(() => batch.InsertDocumentWithFile(missing, 0));
         Assert.Throws<ScriptException>(() => batch.AddDocumentWithFileToParent(missing, copy));
-        Assert.Equal(new[] { 0, 4 }, process.InsertedFilesCount);
+        Assert.Equal(new[] { 0, 5 }, process.InsertedFilesCount);
     }
 
     [Fact]
@@ -244,6 +251,8 @@ public class BatchTests
         batch.MailFolderProcessedOverride = "Done";
         batch.MailFolderErrorOverride = "Failed";
         Assert.Equal(("imap://inbox/1", SCFinalizeLogic.MoveToMailFolder, "Done", "Failed"), (process.UniqueUri, batch.FinalizationLogic, process.OverrideMailTargetFolderProcessedPath, batch.MailFolderErrorOverride));
+        batch.FinalizationLogic = null;
+        Assert.Null(batch.FinalizationLogic);
 
         process.Info = new ImportInfo { Subject = "Offer", From = "ann@example.org", ObjectType = SCImportObjectTypes.Ews };
         process.Info.Children.Add(mailDoc);

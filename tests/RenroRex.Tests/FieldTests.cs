@@ -89,13 +89,14 @@ public class FieldTests
         field.SetValue("1", isValid: false);
         Assert.False(field.Alternatives.Single().IsValidationRuleValid);
         Assert.True(field.BoolValue);
-        field.SetAlternative(new SCAlternative { Value = "0" }, resetAlternatives: true);
-        Assert.True(field.Alternatives.Single().IsValidationRuleValid is null);
+        var zoned = new Alternative { Value = "0", Line = Host.Line(0) };
+        field.SetAlternative(new SCAlternative(zoned), resetAlternatives: true, clearZones: true, isValid: false);
+        Assert.Equal((false, null), (field.Alternatives.Single().IsValidationRuleValid, zoned.Line));
         Assert.False(field.BoolValue);
         field.SetValue("False");
         Assert.False(field.BoolValue);
         field.SetValue("false");
-        Assert.True(field.BoolValue);
+        Assert.False(field.BoolValue);
     }
 
     [Fact]

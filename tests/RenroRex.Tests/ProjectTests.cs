@@ -123,7 +123,7 @@ public class ProjectTests : IDisposable
 
         foreach (var (locator, alternatives) in expected)
             Assert.Equal(alternatives, Show(SCProjectCollections.GetLocatorByName(locator.Name).Alternatives));
-        foreach (var (locator, alternatives) in expected.Skip(1))
+        foreach (var (locator, alternatives) in expected)
             Assert.Equal(alternatives, Show(SCProjectCollections.GetLocatorByName(locator.Name).ExecuteOnText(new() { "x" })));
         Assert.Equal("Kind=Invoice", Show(SCProjectCollections.GetLocatorByName("Classes").ExecuteOnDocuments(new(), new SCProcess())));
 
@@ -131,14 +131,15 @@ public class ProjectTests : IDisposable
         Assert.True(list.Alternatives.All(p => p.IsValidationConfirmed));
         list.Alternatives[0].Value = "changed";
         Assert.Equal("A", list.Alternatives[0].Value);
-        Assert.Throws<Exception>(() => list.ExecuteOnText(new() { "x" }));
         project.Locators.Add(new Locator { Name = "Barcode", LocatorType = LocatorTypes.BarcodeLocator });
         Assert.Throws<Exception>(() => SCProjectCollections.GetLocatorByName("Barcode").Alternatives);
 
-        var zoneField = new SCLocatorZone { Locator = zone }.GetFieldByName("date");
+        var zoneLocator = (SCLocatorZone)SCProjectCollections.GetLocatorByName("Zone");
+        var zoneField = zoneLocator.GetFieldByName("date");
         zoneField.Region.LocY = 0.3;
         Assert.Equal((0.1, 0.3, "Date"), (zoneField.Region.LocX, zone.Fields[0].Region.LocY, zoneField.Name));
-        Assert.Throws<ScriptException>(() => new SCLocatorZone { Locator = zone }.GetFieldByName("Amount"));
+        Assert.Throws<ScriptException>(() => zoneLocator.GetFieldByName("Amount"));
+        Assert.IsType<SCLocatorZone>(SCProjectCollections.GetLocatorsCollection().Single(p => p.Name == "Zone"));
         SCProjectCollections.GetLocatorByName("Zone").Region.SearchablePages = "1,2";
         Assert.Equal("1,2", zone.Region.SearchablePages);
 
