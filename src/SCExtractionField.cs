@@ -56,9 +56,7 @@ public class SCExtractionField
     }
     public string FixedValue 
     { 
-        // Reads the same source as DefaultValue, so the two properties always return the same
-        // value.
-        get => ExtractionField.DefaultValue;
+        get => ExtractionField.FixedValue;
     }
     public Guid Id 
     { 

@@ -119,7 +119,8 @@ namespace RenroRex
           // WHERE clause.
           if (!ColumnHeaders.Any(p => p.BindingName.Equals(searches.ElementAt(i).Key)))
             throw new Exception("Invalid column name: " + searches.ElementAt(i).Key);
-          sql += " " + searches.ElementAt(i).Key + " LIKE @" + searches.ElementAt(i).Key;
+          // ODBC binds parameters by position, so each value gets a "?" marker in search order.
+          sql += " " + searches.ElementAt(i).Key + " LIKE ?";
         }
 
         using (var sc = new System.Data.Odbc.OdbcConnection(this.ConnectionString))

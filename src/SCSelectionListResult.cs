@@ -102,8 +102,8 @@ public sealed class SCSelectionListResult
     /// </summary>
     private void SetAcceptedProcess(string? key)
     {
-        if (!string.IsNullOrEmpty(key)) SetMainProcess(key);
-        SetDecisionStatus(string.IsNullOrEmpty(key) ? (SuggestedProcessKey is null ? "Unmatched" : "Review") : "AutoMatch");
+        if (!string.IsNullOrWhiteSpace(key)) SetMainProcess(key);
+        SetDecisionStatus(string.IsNullOrWhiteSpace(key) ? (SuggestedProcessKey is null ? "Unmatched" : "Review") : "AutoMatch");
     }
     /// <summary>
     /// Backs the DecisionStatus setter. Only AutoMatch fills the accepted fields, copied from the
@@ -152,6 +152,7 @@ public sealed class SCSelectionListResult
     public IReadOnlyDictionary<string, string> ValidateAndSnapshot()
     {
         static void Require(bool valid, string message) { if (!valid) throw new ArgumentException(message); }
+        static JsonDocument Parse(string text, string name) { try { return JsonDocument.Parse(text); } catch (JsonException e) { throw new ArgumentException(name + " is not valid JSON.", e); } }
         // Null and empty count as equal, so a cleared field matches a missing catalog value.
         static void Match(string? actual, string? expected, string field) => Require((actual ?? "") == (expected ?? ""), field + " conflicts with the catalog selection.");
         // Raw value, so this local hides the property of the same name within this method.
@@ -190,7 +191,7 @@ public sealed class SCSelectionListResult
         {
             // An empty JSON field is not checked.
             if (string.IsNullOrEmpty(Get(name))) continue;
-            using var document = JsonDocument.Parse(Get(name)!);
+            using var document = Parse(Get(name)!, name);
             Require(document.RootElement.ValueKind == JsonValueKind.Array, name + " must be a JSON array.");
             if (name == "WorkProcessTopThree") Require(document.RootElement.GetArrayLength() <= 3, "WorkProcessTopThree has more than three candidates.");
             foreach (var item in document.RootElement.EnumerateArray())

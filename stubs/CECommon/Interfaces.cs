@@ -184,6 +184,7 @@ namespace CECommon.Interfaces
         string Description { get; }
         bool DistinctValues { get; }
         SCExtractionField.FieldTypes FieldType { get; }
+        string FixedValue { get; }
         Guid Id { get; }
         bool IsRequired { get; }
         ILocator Locator { get; }

@@ -165,6 +165,7 @@ namespace CECommon.Structures
         public string Description { get; set; }
         public bool DistinctValues { get; set; }
         public SCExtractionField.FieldTypes FieldType { get; set; }
+        public string FixedValue { get; set; }
         public Guid Id { get; set; } = Guid.NewGuid();
         public bool IsRequired { get; set; }
         public ILocator Locator { get; set; }

@@ -64,6 +64,8 @@ public class FieldTests
         Assert.Equal("12", field.Value);
         Assert.True(field.Alternatives.Single().IsValidationModified);
         Assert.Equal("Amount", field.ExtractionField.Name);
+        var currency = new ExtractionField { Name = "Currency", SearchType = SCExtractionField.SearchTypes.FixedValue, FixedValue = "EUR", DefaultValue = "USD" };
+        Assert.Equal("EUR", new SCExtractionResult(new ExtractionResult(currency)).ExtractionField.FixedValue);
 
         var second = new SCAlternative { Value = "13", DisplayValue = "13.00" };
         Assert.True(second.IsValidationConfirmed);

@@ -99,6 +99,7 @@ public class LookupTests
             ColumnHeaders = { new SCGridHeader("City"), new SCGridHeader("Name") },
         };
         Assert.Equal("Bonn,Meier|Bremen,Mayer", Rows(dialog.ExecuteLookup(new())));
+        Assert.Equal("Bremen,Mayer", Rows(dialog.ExecuteLookup(new() { ["City"] = "B*n", ["Name"] = "Ma*" })));
 
         dialog.ConnectionString = "Driver=NoSuchDriver";
         Assert.Equal("Invalid column name: Street", Assert.Throws<Exception>(() => dialog.ExecuteLookup(new() { ["Street"] = "x" })).Message);
