@@ -8,7 +8,7 @@ namespace RenroRex.Tests;
 public class BatchTests
 {
     [Fact]
-    public void Job1_DocumentListsAndBatchProperties()
+    public void DocumentListsAndBatchProperties()
     {
         var (process, batch) = Host.NewBatch("a.pdf", "b.tif", "c.txt");
         process.CurrentDocumentTypes.Add(new DocumentType("Invoice"));
@@ -47,7 +47,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job2_DocumentStateTypesTagsAndRelations()
+    public void DocumentStateTypesTagsAndRelations()
     {
         var (process, batch) = Host.NewBatch("mail.msg", "a.pdf");
         var mail = batch.Doc("mail.msg");
@@ -89,7 +89,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job3_ReclassifyTakesAssignableTypesOnly()
+    public void ReclassifyTakesAssignableTypesOnly()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         process.AssignableDocumentTypes.AddRange(new[] { new DocumentType("Invoice"), new DocumentType("Order") });
@@ -106,7 +106,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job4_InsertAndRemoveDocumentsCountedPerActivity()
+    public void InsertAndRemoveDocumentsCountedPerActivity()
     {
         var (process, batch) = Host.NewBatch("a.pdf", "b.tif");
         var import = new Activity();
@@ -160,7 +160,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job5_ValidationImagesAndMediumFlags()
+    public void ValidationImagesAndMediumFlags()
     {
         var (_, batch) = Host.NewBatch("a.pdf");
         var medium = batch.Doc("a.pdf").Media.Single();
@@ -184,7 +184,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job9_RemoveDocumentPagesFromOnePdfOrTif()
+    public void RemoveDocumentPagesFromOnePdfOrTif()
     {
         var (_, batch) = Host.NewBatch("a.pdf", "b.txt");
         var pdf = batch.Doc("a.pdf");
@@ -198,7 +198,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job11_ExtensionInfo()
+    public void ExtensionInfo()
     {
         var (process, batch) = Host.NewBatch("a.pdf", "b.tif", "c.txt");
         process.ProcessId = 42;
@@ -221,7 +221,7 @@ public class BatchTests
     }
 
     [Fact]
-    public void Job12_MailDataIsInheritedFromTheNearestDocumentUp()
+    public void MailDataIsInheritedFromTheNearestDocumentUp()
     {
         var (process, batch) = Host.NewBatch("mail.msg");
         var mailDoc = process.Attachments[0];

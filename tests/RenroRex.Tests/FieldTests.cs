@@ -14,7 +14,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void Job6_FieldResultsByNameAndGenerated()
+    public void FieldResultsByNameAndGenerated()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         process.ExtractionFields.Add(new ExtractionField { Name = "Total", DefaultValue = "0.00", FieldType = SCExtractionField.FieldTypes.Document });
@@ -57,7 +57,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void Job7_SetValueAndAlternatives()
+    public void SetValueAndAlternatives()
     {
         var field = NewField();
         field.SetValue("12", isModified: true);
@@ -102,7 +102,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void Job7_OlderSurfaceWorksOnTheSameResult()
+    public void OlderSurfaceWorksOnTheSameResult()
     {
         var host = new ExtractionResult(new ExtractionField { Name = "Date" });
         var field = new SCExtractionResult(host);
@@ -126,7 +126,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void Job7_AlternativeValuesFlagsAndSubFields()
+    public void AlternativeValuesFlagsAndSubFields()
     {
         var host = new Alternative { OmrFillPerc = 0.42, RecordIndex = "7", MediaIndex = 1, PageIndex = 2 };
         var alt = new SCAlternative(host)
@@ -145,7 +145,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void Job8_MergeAlternativesIntoTheirUnionBox()
+    public void MergeAlternativesIntoTheirUnionBox()
     {
         var (_, batch) = Host.NewBatch("a.pdf");
         var first = new Alternative { Line = Host.Line(0, Host.Word("due", 0.25, 0.5), Host.Word("now", 0.4, 0.52)), Value = "due now" };
@@ -168,7 +168,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void Job8_ResultMergeAlternativesSkipsDuplicateWords()
+    public void ResultMergeAlternativesSkipsDuplicateWords()
     {
         var field = NewField();
         var shared = Host.Word("B", 0.3, 0.1);

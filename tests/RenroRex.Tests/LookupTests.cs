@@ -24,7 +24,7 @@ public class LookupTests
     private static string Rows(List<SCResultRow> rows) => string.Join("|", rows.Select(r => string.Join(",", r.Results)));
 
     [Fact]
-    public void Job17_ShowDialogLocationsAndResults()
+    public void ShowDialogLocationsAndResults()
     {
         var document = new SCDocument();
         var dialog = new LocatingDialog(document, "Vendors");
@@ -58,7 +58,7 @@ public class LookupTests
     }
 
     [Fact]
-    public void Job18_DelimitedFileLookup()
+    public void DelimitedFileLookup()
     {
         var path = Path.Combine(Host.NewFolder(), "vendors.csv");
         File.WriteAllText(path, "Id;Name;City\n1;Müller;Berlin\n2;Meier;Bonn\n3;\"Smith; Jr\";Boston\n4;Broken\n5;Mayer;Bremen\n", Encoding.Latin1);
@@ -82,7 +82,7 @@ public class LookupTests
     }
 
     [Fact]
-    public void Job18_OdbcLookupReadsTheTableThroughTheDriver()
+    public void OdbcLookupReadsTheTableThroughTheDriver()
     {
         var connectionString = $"Driver=SQLite3;Database={Path.Combine(Host.NewFolder(), "lookup.db")}";
         using (var connection = new OdbcConnection(connectionString))
@@ -109,7 +109,7 @@ public class LookupTests
     [Theory]
     [InlineData(LookupDatabaseTypes.SqlServer)]
     [InlineData(LookupDatabaseTypes.Oracle)]
-    public void Job18_ServerLookupsCheckColumnsBeforeConnecting(LookupDatabaseTypes type)
+    public void ServerLookupsCheckColumnsBeforeConnecting(LookupDatabaseTypes type)
     {
         var dialog = new SCLookupDialogExternalDb { DatabaseType = type, ConnectionString = "Data Source=localhost;User Id=none", TableName = "Vendors", ColumnHeaders = { new SCGridHeader("Name") } };
         Assert.Equal("Invalid column name: Street", Assert.Throws<Exception>(() => dialog.ExecuteLookup(new() { ["Name"] = "x", ["Street"] = "y" })).Message);

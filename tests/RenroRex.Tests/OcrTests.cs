@@ -20,7 +20,7 @@ public class OcrTests
     }
 
     [Fact]
-    public void Job10_ReadPagesLinesBlocksWordsAndChars()
+    public void ReadPagesLinesBlocksWordsAndChars()
     {
         var (batch, _, _) = BatchWithOcr();
         var ocr = batch.Doc("a.pdf").Media.Single().OcrResults.First();
@@ -38,7 +38,7 @@ public class OcrTests
     }
 
     [Fact]
-    public void Job10_WordAndCharEditingTakesPercentagesOverOne()
+    public void WordAndCharEditingTakesPercentagesOverOne()
     {
         var word = new SCOcrWord { Left = 45, Top = 0.5, Width = 10, Height = 1, Text = "Due" };
         Assert.Equal((0.45, 0.5, 0.1, 1.0), (word.Left, word.Top, word.Width, word.Height));
@@ -61,7 +61,7 @@ public class OcrTests
     }
 
     [Fact]
-    public void Job10_ZonesAndRemovingRecognitionResults()
+    public void ZonesAndRemovingRecognitionResults()
     {
         var edited = new SCZone();
         edited.AddWord(new SCOcrWord { Text = "EUR", Left = 0.5, Top = 0.8 });

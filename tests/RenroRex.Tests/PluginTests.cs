@@ -26,7 +26,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void Job20_HostRunsAPluginThroughIActivity()
+    public void HostRunsAPluginThroughIActivity()
     {
         var (process, _) = Host.NewBatch("a.pdf", "b.tif");
         var log = new List<string>();
@@ -43,7 +43,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void Job21_RulePatternScriptMatchesImportInfo()
+    public void RulePatternScriptMatchesImportInfo()
     {
         var (process, _) = Host.NewBatch("a.pdf");
         var info = new SCImportInfo();

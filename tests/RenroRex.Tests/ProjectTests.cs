@@ -35,7 +35,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job13_FormatLocatorFindsWhatItsEditedPatternsMatch()
+    public void FormatLocatorFindsWhatItsEditedPatternsMatch()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         project.Locators.Add(new FormatLocator { Name = "Amounts", Patterns = { new ExtractionPattern { SearchPattern = @"\d+\.\d\d", Weight = 80 } } });
@@ -69,7 +69,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job13_ExecuteOnDocumentsLoadsExportedOcrForTheRunOnly()
+    public void ExecuteOnDocumentsLoadsExportedOcrForTheRunOnly()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         project.Locators.Add(new FormatLocator { Name = "Amounts", Patterns = { new ExtractionPattern { SearchPattern = @"\d+\.\d\d" } } });
@@ -88,7 +88,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job13_ScriptLocatorRunsItsScript()
+    public void ScriptLocatorRunsItsScript()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         process.ProcessTag1 = "B-7";
@@ -100,7 +100,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job13_EveryLocatorKindGivesItsAlternatives()
+    public void EveryLocatorKindGivesItsAlternatives()
     {
         LocatorField Field(string name, params string[] values) => new() { Name = name, Results = values.Select(v => (IAlternative)new Alternative { Value = v }).ToList() };
         var zone = new ZoneLocator { Name = "Zone", Fields = { new ZoneLocatorItem { Name = "Date", Region = new Region { LocX = 0.1 }, Results = { new() { new Alternative { Value = "2026-01-01" } } } } } };
@@ -154,7 +154,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job14_ScriptFormatterFormatsValuesAndFields()
+    public void ScriptFormatterFormatsValuesAndFields()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         process.ExtractionFields.Add(new ExtractionField { Name = "City", DefaultValue = "berlin" });
@@ -170,7 +170,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job15_ScriptValidationRuleValidatesTheField()
+    public void ScriptValidationRuleValidatesTheField()
     {
         var (process, batch) = Host.NewBatch("a.pdf");
         process.ProcessTag1 = "B-7";
@@ -191,7 +191,7 @@ public class ProjectTests : IDisposable
     }
 
     [Fact]
-    public void Job16_Databases()
+    public void Databases()
     {
         var crm = new Database { Name = "Crm", Description = "Customers", DatabaseType = DatabaseTypes.RelationalDatabase, ConnectionString = "Dsn=crm" };
         project.Databases.Add(crm);
