@@ -6,16 +6,11 @@ namespace RenroRex
 {
     /// <summary>
     /// Script-facing view of a single extraction alternative. The position, value and table members
-    /// cast Result to ISearchResult, so Result must implement that interface as well as
+    /// cast Alternative to ISearchResult, so Alternative must implement that interface as well as
     /// IAlternative.
     /// </summary>
     public partial class SCAlternative
     {
-        /// <summary>
-        /// The same object as Alternative, under the name this part reads it by.
-        /// </summary>
-        internal IAlternative Result { get => Alternative; set => Alternative = value; }
-
         /// <summary>
         /// Document name
         /// </summary>
@@ -23,11 +18,11 @@ namespace RenroRex
         {
             get
             {
-                return Result.DocumentName;
+                return Alternative.DocumentName;
             }
             set
             {
-                Result.DocumentName = value;
+                Alternative.DocumentName = value;
             }
         }
 
@@ -38,11 +33,11 @@ namespace RenroRex
         {
             get
             {
-                return Result.DocumentPath;
+                return Alternative.DocumentPath;
             }
             set
             {
-                Result.DocumentPath = value;
+                Alternative.DocumentPath = value;
             }
         }
 
@@ -55,18 +50,18 @@ namespace RenroRex
         {
             get
             {
-                return Result.AlternativeID;
+                return Alternative.AlternativeID;
             }
             set
             {
-                Result.AlternativeID = value;
+                Alternative.AlternativeID = value;
             }
         }
 
         /// <summary>
         /// A list of words that describes the position of the extracted data.
         /// </summary>
-        public List<SCCharacter> WordList => SCCharacter.GetCharacterList(Result.WordList);
+        public List<SCCharacter> WordList => SCCharacter.GetCharacterList(Alternative.WordList);
 
         /// <summary>
         /// The confidence level of the alternative in percentage.
@@ -75,11 +70,11 @@ namespace RenroRex
         {
             get
             {
-                return Result.ConfidenceProbability;
+                return Alternative.ConfidenceProbability;
             }
             set
             {
-                Result.ConfidenceProbability = value;
+                Alternative.ConfidenceProbability = value;
             }
         }
 
@@ -95,11 +90,11 @@ namespace RenroRex
             {
                 // Converts between the stored int and OCRLevel without a range check. An int with
                 // no matching enum member still converts to an OCRLevel value.
-                return (OCRLevel)Result.RowValue;
+                return (OCRLevel)Alternative.RowValue;
             }
             set
             {
-                Result.RowValue = (int)value;
+                Alternative.RowValue = (int)value;
             }
         }
 
@@ -110,9 +105,9 @@ namespace RenroRex
         {
             get
             {
-                return Result.IsConfirmed;
+                return Alternative.IsConfirmed;
             }
-            set { Result.IsConfirmed = value; }
+            set { Alternative.IsConfirmed = value; }
         }
 
         /// <summary>
@@ -122,9 +117,9 @@ namespace RenroRex
         {
             get
             {
-                return Result.IsModified;
+                return Alternative.IsModified;
             }
-            set { Result.IsModified = value; }
+            set { Alternative.IsModified = value; }
         }
 
         /// <summary>
@@ -134,11 +129,11 @@ namespace RenroRex
         {
             get
             {
-                return Result.IsUserDeleted;
+                return Alternative.IsUserDeleted;
             }
             set
             {
-                Result.IsUserDeleted = value;
+                Alternative.IsUserDeleted = value;
             }
         }
 
@@ -149,7 +144,7 @@ namespace RenroRex
         {
             get
             {
-                return Result.IsFromPlugin;
+                return Alternative.IsFromPlugin;
             }
         }
 
@@ -160,7 +155,7 @@ namespace RenroRex
         {
             get
             {
-                return Result.IsNew;
+                return Alternative.IsNew;
             }
         }
 
@@ -171,12 +166,12 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).Left;
+                return ((ISearchResult)Alternative).Left;
             }
 
             set
             {
-                ((ISearchResult)Result).Left = value;
+                ((ISearchResult)Alternative).Left = value;
             }
         }
 
@@ -187,12 +182,12 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).Top;
+                return ((ISearchResult)Alternative).Top;
             }
 
             set
             {
-                ((ISearchResult)Result).Top = value;
+                ((ISearchResult)Alternative).Top = value;
             }
         }
 
@@ -203,12 +198,12 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).Right;
+                return ((ISearchResult)Alternative).Right;
             }
 
             set
             {
-                ((ISearchResult)Result).Right = value;
+                ((ISearchResult)Alternative).Right = value;
             }
         }
         /// <summary>
@@ -218,11 +213,11 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).Bottom;
+                return ((ISearchResult)Alternative).Bottom;
             }
             set
             {
-                ((ISearchResult)Result).Bottom = value;
+                ((ISearchResult)Alternative).Bottom = value;
             }
         }
         /// <summary>
@@ -234,7 +229,7 @@ namespace RenroRex
             // the area.
             get
             {
-                return ((ISearchResult)Result).Height;
+                return ((ISearchResult)Alternative).Height;
             }
         }
 
@@ -245,7 +240,7 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).Width;
+                return ((ISearchResult)Alternative).Width;
             }
         }
 
@@ -256,11 +251,11 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).SearchRow;
+                return ((ISearchResult)Alternative).SearchRow;
             }
             set
             {
-                ((ISearchResult)Result).SearchRow = value;
+                ((ISearchResult)Alternative).SearchRow = value;
             }
         }
 
@@ -274,11 +269,11 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).Extracted;
+                return ((ISearchResult)Alternative).Extracted;
             }
             set
             {
-                ((ISearchResult)Result).Extracted = value;
+                ((ISearchResult)Alternative).Extracted = value;
             }
         }
 
@@ -289,11 +284,11 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).ValuePropertyID;
+                return ((ISearchResult)Alternative).ValuePropertyID;
             }
             set
             {
-                ((ISearchResult)Result).ValuePropertyID = value;
+                ((ISearchResult)Alternative).ValuePropertyID = value;
             }
         }
 
@@ -304,13 +299,13 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).TableIndex;
+                return ((ISearchResult)Alternative).TableIndex;
             }
             // The getter reads through ISearchResult but the setter writes through IAlternative,
             // so both interfaces must expose TableIndex.
             set
             {
-                ((IAlternative)Result).TableIndex = value;
+                Alternative.TableIndex = value;
             }
         }
 
@@ -321,13 +316,13 @@ namespace RenroRex
         {
             get
             {
-                return ((ISearchResult)Result).TableRowIndex;
+                return ((ISearchResult)Alternative).TableRowIndex;
             }
             // The getter reads through ISearchResult but the setter writes through IAlternative,
             // so both interfaces must expose TableRowIndex.
             set
             {
-                ((IAlternative)Result).TableRowIndex = value;
+                Alternative.TableRowIndex = value;
             }
         }
 
@@ -340,7 +335,7 @@ namespace RenroRex
             {
                 // Returns a new SCCharacter wrapper on every read, so two reads never give the
                 // same instance.
-                return new SCCharacter(((ISearchResult)Result).Word);
+                return new SCCharacter(((ISearchResult)Alternative).Word);
             }
         }
         /// <summary>
@@ -358,15 +353,15 @@ namespace RenroRex
         }
 
         /// <summary>
-        /// Unwraps items without checking them. A wrapper whose Result is null adds a null entry to
-        /// the returned list.
+        /// Unwraps items without checking them. A wrapper whose Alternative is null adds a null entry
+        /// to the returned list.
         /// </summary>
         public static List<IAlternative> GetAlternativeIList(List<SCAlternative> list)
         {
             List<IAlternative> iList = new List<IAlternative>();
             foreach (var item in list)
             {
-                iList.Add(item.Result);
+                iList.Add(item.Alternative);
             }
             return iList;
         }

@@ -10,9 +10,9 @@ namespace RenroRex {
 	public partial class SCExtractionResult {
 
 		/// <summary>
-		/// The wrapped result, the same object as Result of the other part.
+		/// The wrapped alternative, read as the extraction result it holds.
 		/// </summary>
-		internal IExtractionResult ExtractionResult { get => Result as IExtractionResult; set => Result = value; }
+		internal IExtractionResult ExtractionResult { get => Alternative as IExtractionResult; set => Alternative = value; }
 
 		public void Initialize(object o) {
 			// A soft cast: an object that is not an IExtractionResult leaves the wrapper null, and

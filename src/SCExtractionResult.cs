@@ -5,20 +5,20 @@ using System.Collections.Generic;
 namespace RenroRex
 {
     /// <summary>
-    /// Adds table and source-image data on top of SCAlternative. The inherited Result field is cast
-    /// to IExtractionResult on each access, so it must actually hold an IExtractionResult.
+    /// Adds table and source-image data on top of SCAlternative. The inherited Alternative field is
+    /// cast to IExtractionResult on each access, so it must actually hold an IExtractionResult.
     /// </summary>
     public partial class SCExtractionResult : SCAlternative
     {
         #region constructors
         public SCExtractionResult() { }
         /// <summary>
-        /// If o is not an IExtractionResult, Result ends up null, and every property then throws on
-        /// access.
+        /// If o is not an IExtractionResult, Alternative ends up null, and every property then throws
+        /// on access.
         /// </summary>
         public SCExtractionResult(object o)
         {
-            Result = o as IExtractionResult;
+            Alternative = o as IExtractionResult;
         }
         #endregion
 
@@ -34,11 +34,11 @@ namespace RenroRex
             {
                 // The original image size lets a caller scale coordinates. For example, Left 400
                 // on an image 2000 wide is 20% across the page.
-                return ((IExtractionResult)Result).OriginalImageWidth;
+                return ((IExtractionResult)Alternative).OriginalImageWidth;
             }
             set
             {
-                ((IExtractionResult)Result).OriginalImageWidth = value;
+                ((IExtractionResult)Alternative).OriginalImageWidth = value;
             }
         }
 
@@ -50,11 +50,11 @@ namespace RenroRex
         {
             get
             {
-                return ((IExtractionResult)Result).OriginalImageHeight;
+                return ((IExtractionResult)Alternative).OriginalImageHeight;
             }
             set
             {
-                ((IExtractionResult)Result).OriginalImageHeight = value;
+                ((IExtractionResult)Alternative).OriginalImageHeight = value;
             }
         }
 
@@ -65,11 +65,11 @@ namespace RenroRex
         {
             get
             {
-                return ((IExtractionResult)Result).DocumentName;
+                return ((IExtractionResult)Alternative).DocumentName;
             }
             set
             {
-                ((IExtractionResult)Result).DocumentName = value;
+                ((IExtractionResult)Alternative).DocumentName = value;
             }
         }
 
@@ -80,11 +80,11 @@ namespace RenroRex
         {
             get
             {
-                return ((IExtractionResult)Result).DocumentPath;
+                return ((IExtractionResult)Alternative).DocumentPath;
             }
             set
             {
-                ((IExtractionResult)Result).DocumentPath = value;
+                ((IExtractionResult)Alternative).DocumentPath = value;
             }
         }
 
@@ -95,11 +95,11 @@ namespace RenroRex
         {
             get
             {
-                return ((IExtractionResult)Result).OriginalValue;
+                return ((IExtractionResult)Alternative).OriginalValue;
             }
             set
             {
-                ((IExtractionResult)Result).OriginalValue = value;
+                ((IExtractionResult)Alternative).OriginalValue = value;
             }
         }
         /// <summary>
@@ -109,11 +109,11 @@ namespace RenroRex
         {
             get
             {
-                return ((IExtractionResult)Result).TableIndex;
+                return ((IExtractionResult)Alternative).TableIndex;
             }
             set
             {
-                ((IExtractionResult)Result).TableIndex = value;
+                ((IExtractionResult)Alternative).TableIndex = value;
             }
         }
         /// <summary>
@@ -123,11 +123,11 @@ namespace RenroRex
         {
             get
             {
-                return ((IExtractionResult)Result).TableRowIndex;
+                return ((IExtractionResult)Alternative).TableRowIndex;
             }
             set
             {
-                ((IExtractionResult)Result).TableRowIndex = value;
+                ((IExtractionResult)Alternative).TableRowIndex = value;
             }
         }
 
@@ -141,7 +141,7 @@ namespace RenroRex
                 // Builds a new wrapper list on every read. Adding items to or removing items from
                 // the returned list does not change the result, but setting properties on an
                 // element writes through to the host.
-                return SCAlternative.GetAlternativeList(((IExtractionResult)Result).ExtractionAlternatives);
+                return SCAlternative.GetAlternativeList(((IExtractionResult)Alternative).ExtractionAlternatives);
             }
         }
 
@@ -155,7 +155,7 @@ namespace RenroRex
         /// <param name="index">Index of the alternative where the new alternative should be inserted.</param>
         public void InsertAlternativeResult(int index, SCAlternative newResult)
         {
-            ((IExtractionResult)Result).InsertAlternativeResult(index, newResult.Result);
+            ((IExtractionResult)Alternative).InsertAlternativeResult(index, newResult.Alternative);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace RenroRex
         /// <param name="newValue">The new value.</param>
         public void Modify(string newValue)
         {
-            ((IExtractionResult)Result).Modify(newValue);
+            ((IExtractionResult)Alternative).Modify(newValue);
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace RenroRex
         /// </summary>
         public void Confirm()
         {
-            ((IExtractionResult)Result).Confirm();
+            ((IExtractionResult)Alternative).Confirm();
         }
         /// <summary>
         /// This method is called when an alternative is modified. Modify sets the Extracted value to the result and sets the result as modified.
@@ -182,7 +182,7 @@ namespace RenroRex
         /// <param name="isConfirmed">Set false if result has not been reviewed (ex. after Field_UpdateResult)</param>
         public void Modify(string newValue, bool isConfirmed)
         {
-            ((IExtractionResult)Result).Modify(newValue, isConfirmed);
+            ((IExtractionResult)Alternative).Modify(newValue, isConfirmed);
         }
 
         #endregion methods
@@ -203,7 +203,7 @@ namespace RenroRex
         }
 
         /// <summary>
-        /// Unwraps each item through a cast. An item whose Result is not an IExtractionResult
+        /// Unwraps each item through a cast. An item whose Alternative is not an IExtractionResult
         /// throws InvalidCastException.
         /// </summary>
         public static List<IExtractionResult> GetExtractionIList(List<SCExtractionResult> list)
@@ -211,7 +211,7 @@ namespace RenroRex
             List<IExtractionResult> iList = new List<IExtractionResult>();
             foreach (var item in list)
             {
-                iList.Add((IExtractionResult)item.Result);
+                iList.Add((IExtractionResult)item.Alternative);
             }
             return iList;
         }
