@@ -88,7 +88,7 @@ namespace RenroRex
         /// </summary>
         /// <param name="searches">Any deafult searches to send tot he dialog </param>
         /// <returns>The result of the search</returns>
-        public abstract List<ResultRow> ExecuteLookup(Dictionary<string, string> searches);
+        public abstract List<SCResultRow> ExecuteLookup(Dictionary<string, string> searches);
 
         /// <summary>
         /// The max amount of results to show in the lookup, the default is 100
@@ -245,7 +245,7 @@ namespace RenroRex
         {
         }
 
-        public override List<ResultRow> ExecuteLookup(Dictionary<string, string> searches)
+        public override List<SCResultRow> ExecuteLookup(Dictionary<string, string> searches)
         {
             throw new NotSupportedException();
         }
@@ -262,13 +262,13 @@ namespace RenroRex
         /// <summary>
         /// If your lookup dialog type is Custom this action will get executed when the searchbutton is clicked. 
         /// This Action gets executed with a dictionary containing the names and values from the dialog with the names being the bindingNames
-        /// This action should return a list of resultrows / ResultRow dictionary to be returned out to the outer dynamic field
+        /// This action should return a list of resultrows / SCResultRow dictionary to be returned out to the outer dynamic field
         /// This action gets called only after all bindings are resolved
         /// This action is not called if you are using the SCLookup method
         /// </summary>
         public Func<Dictionary<string, string>, List<SCResultRow>> CustomAction { get; set; }
 
-        public override List<ResultRow> ExecuteLookup(Dictionary<string, string> searches)
+        public override List<SCResultRow> ExecuteLookup(Dictionary<string, string> searches)
         {
             throw new NotSupportedException();
         }

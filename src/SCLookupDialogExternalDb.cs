@@ -74,7 +74,7 @@ namespace RenroRex
       /// Dispatches to the lookup for DatabaseType; any value outside the four handled types
       /// throws.
       /// </summary>
-      public override List<ResultRow> ExecuteLookup(Dictionary<string,string> searches)
+      public override List<SCResultRow> ExecuteLookup(Dictionary<string,string> searches)
       {
         switch (DatabaseType)
         {
@@ -102,9 +102,9 @@ namespace RenroRex
       /// </summary>
       /// <param name="searches"></param>
       /// <returns></returns>
-      private List<ResultRow> LookupOdbc(Dictionary<string, string> searches)
+      private List<SCResultRow> LookupOdbc(Dictionary<string, string> searches)
       {
-        List<ResultRow> results = new List<ResultRow>();
+        List<SCResultRow> results = new List<SCResultRow>();
 
         // Column names are checked against ColumnHeaders before being placed in the SQL text; only
         // the values travel as parameters.
@@ -139,7 +139,7 @@ namespace RenroRex
                 {
                   while (rdr.Read())
                   {
-                    ResultRow row = new ResultRow();
+                    SCResultRow row = new SCResultRow();
                     foreach (var header in ColumnHeaders)
                     {
                       row.Results.Add(rdr[header.BindingName].ToString());
@@ -171,9 +171,9 @@ namespace RenroRex
       /// </summary>
       /// <param name="searches"></param>
       /// <returns></returns>
-      private List<ResultRow> LookupSqlServer(Dictionary<string, string> searches)
+      private List<SCResultRow> LookupSqlServer(Dictionary<string, string> searches)
       {
-        List<ResultRow> results = new List<ResultRow>();
+        List<SCResultRow> results = new List<SCResultRow>();
 
         // TOP(MaxResults) caps the rows on the server, so no count check is needed while reading.
         string sql = $"Select TOP({MaxResults}) * FROM {TablePrefix}{TableName}";
@@ -222,7 +222,7 @@ namespace RenroRex
                 {
                   while (rdr.Read())
                   {
-                    ResultRow row = new ResultRow();
+                    SCResultRow row = new SCResultRow();
                     foreach (var header in ColumnHeaders)
                     {
                       row.Results.Add(rdr[header.BindingName].ToString());
@@ -251,9 +251,9 @@ namespace RenroRex
       /// </summary>
       /// <param name="searches"></param>
       /// <returns></returns>
-      private List<ResultRow> LookupOracle(Dictionary<string, string> searches)
+      private List<SCResultRow> LookupOracle(Dictionary<string, string> searches)
       {
-        List<ResultRow> results = new List<ResultRow>();
+        List<SCResultRow> results = new List<SCResultRow>();
 
         string sql = $"Select * FROM {TablePrefix}{ (UseTableNameQuotes ? "\"" : "") }{ TableName }{ (UseTableNameQuotes ? "\"" : "") }";
         for (int i = 0; i < searches.Count; i++)
@@ -290,7 +290,7 @@ namespace RenroRex
                 {
                   while (rdr.Read())
                   {
-                    ResultRow row = new ResultRow();
+                    SCResultRow row = new SCResultRow();
                     foreach (var header in ColumnHeaders)
                     {
                       row.Results.Add(rdr[header.BindingName].ToString());
@@ -315,9 +315,9 @@ namespace RenroRex
       /// </summary>
       /// <param name="searches"></param>
       /// <returns></returns>
-      private List<ResultRow> LookupFile(Dictionary<string, string> searches)
+      private List<SCResultRow> LookupFile(Dictionary<string, string> searches)
       {
-        var results = new List<ResultRow>();
+        var results = new List<SCResultRow>();
 
         // A file lookup may keep its path in ConnectionString.
         if (string.IsNullOrWhiteSpace(FileName) && string.IsNullOrWhiteSpace(TableName))
@@ -377,7 +377,7 @@ namespace RenroRex
               continue;
 
             resultCount++;
-            var row = new ResultRow();
+            var row = new SCResultRow();
             string currentFieldName = "";
             try
             {
@@ -405,9 +405,9 @@ namespace RenroRex
       /// </summary>
       /// <param name="searches"></param>
       /// <returns></returns>
-      private List<ResultRow> LookupFileDataTable(Dictionary<string, string> searches)
+      private List<SCResultRow> LookupFileDataTable(Dictionary<string, string> searches)
       {
-        List<ResultRow> results = new List<ResultRow>();
+        List<SCResultRow> results = new List<SCResultRow>();
 
         // Same ConnectionString fallback as LookupFile.
         if (string.IsNullOrWhiteSpace(FileName) && string.IsNullOrWhiteSpace(TableName))
@@ -497,7 +497,7 @@ namespace RenroRex
         {
           if (resultCount >= MaxResults)
             break;
-          var row = new ResultRow();
+          var row = new SCResultRow();
           var currentFieldName = "";
           try
           {

@@ -34,10 +34,10 @@ namespace RenroRex
     /// </summary>
     /// <param name="searches"></param>
     /// <returns></returns>
-    public override List<ResultRow> ExecuteLookup(Dictionary<string, string> searches)
+    public override List<SCResultRow> ExecuteLookup(Dictionary<string, string> searches)
     {
       // Always returns an empty list, so any search yields no rows.
-      var results = new List<ResultRow>();
+      var results = new List<SCResultRow>();
       return results;
     }
 
