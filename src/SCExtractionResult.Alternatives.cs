@@ -29,7 +29,7 @@ namespace RenroRex {
 			get {
 				// Each read builds new wrappers over the same alternatives. The list itself is a
 				// copy, but changes to an alternative reach the result.
-				return ExtractionResult.Alternatives.Select(p => { return new SCAlternative() { Alternative = p }; }).ToList().AsReadOnly();
+				return ExtractionResult.Alternatives.Select(p => new SCAlternative() { Alternative = p }).ToList().AsReadOnly();
 			}
 		}
 
@@ -311,7 +311,7 @@ namespace RenroRex {
 			}
 			// isValid false marks every alternative invalid. isValid true sets only those that
 			// already carry a rule result, so unchecked ones stay null.
-			foreach (CECommon.Interfaces.IAlternative alt in ExtractionResult.Alternatives.Where(p => { return !isValid || p.IsValidationRuleValid != null; })) {
+			foreach (IAlternative alt in ExtractionResult.Alternatives.Where(p => !isValid || p.IsValidationRuleValid != null)) {
 				alt.IsValidationRuleValid = isValid;
 			}
 			foreach (IAlternative alt in ExtractionResult.Alternatives) {
@@ -352,7 +352,7 @@ namespace RenroRex {
 				ExtractionResult.Alternatives.First().Line = null;
 			}
 			// As in SetValue, isValid false marks every alternative invalid.
-			foreach (CECommon.Interfaces.IAlternative alt in ExtractionResult.Alternatives.Where(p => { return !isValid || p.IsValidationRuleValid != null; })) {
+			foreach (IAlternative alt in ExtractionResult.Alternatives.Where(p => !isValid || p.IsValidationRuleValid != null)) {
 				alt.IsValidationRuleValid = isValid;
 			}
 			foreach (IAlternative alt in ExtractionResult.Alternatives) {
@@ -367,36 +367,36 @@ namespace RenroRex {
 		/// <returns>The merged alternative.</returns>
 		public SCAlternative MergeAlternatives(List<SCAlternative> alternatives) {
 			// Alternatives without a line are skipped. If none is left, the Min call below throws.
-			List<CECommon.Interfaces.IAlternative> alts = alternatives.Where(p => { return p.Alternative.Line != null; }).Select(p => { return p.Alternative; }).ToList();
+			List<IAlternative> alts = alternatives.Where(p => p.Alternative.Line != null).Select(p => p.Alternative).ToList();
 
 			// The bounding box below is computed only for alternatives on the same medium and
 			// page.
-			if (alts.Any(p => { return p.MediaIndex != alts[0].MediaIndex || p.PageIndex != alts[0].PageIndex; })) {
+			if (alts.Any(p => p.MediaIndex != alts[0].MediaIndex || p.PageIndex != alts[0].PageIndex)) {
 				throw new System.Exception("MergeAlternatives requires all alternatives to belong to the same medium and page");
 			}
 
 			// Build the new alternative
-			double left = alts.Min(p => { return p.Line.Left; });
-			double top = alts.Min(p => { return p.Line.Top; });
-			double right = alts.Max(p => { return p.Line.Right; });
-			double bottom = alts.Max(p => { return p.Line.Bottom; });
+			double left = alts.Min(p => p.Line.Left);
+			double top = alts.Min(p => p.Line.Top);
+			double right = alts.Max(p => p.Line.Right);
+			double bottom = alts.Max(p => p.Line.Bottom);
 
 			// The first alternative with a line is changed in place and becomes the merge result,
 			// so its old words are lost.
-			CECommon.Interfaces.IAlternative mergedAlt = alts.First();
-			if (alts.Any(p => { return p.Line.Top != top || p.Line.Bottom != bottom; })) {
+			IAlternative mergedAlt = alts.First();
+			if (alts.Any(p => p.Line.Top != top || p.Line.Bottom != bottom)) {
 				// Prevent zone inspector from shrinking zones in mixed Y alternatives
 				mergedAlt.ForcePreventZoneRemovalShrink = true;
 			}
 
 			// Get all words in the alternatives
 			List<CECommon.Structures.OcrWord> words = new List<CECommon.Structures.OcrWord>();
-			foreach (CECommon.Interfaces.IAlternative alt in alts) {
+			foreach (IAlternative alt in alts) {
 				foreach (CECommon.Structures.OcrWord word in alt.Line.Words) {
 					if (!words.Contains(word)) {
 						// A word is also skipped when another word has the same left, right and
 						// top, so overlapping duplicates count once.
-						if (!words.Any(p => { return p.Left == word.Left && p.Right == word.Right && p.Top == word.Top; })) {
+						if (!words.Any(p => p.Left == word.Left && p.Right == word.Right && p.Top == word.Top)) {
 							words.Add(word);
 						}
 					}
@@ -404,8 +404,8 @@ namespace RenroRex {
 			}
 
 			// Add the invented word.
-			words = words.OrderBy(p => { return p.Top; }).ThenBy(p => { return p.Left; }).ToList();
-			string newText = string.Join(" ", words.Select(p => { return p.Text; }));
+			words = words.OrderBy(p => p.Top).ThenBy(p => p.Left).ToList();
+			string newText = string.Join(" ", words.Select(p => p.Text));
 			// The single new word covers the union box. Example: lines 10–50 and 60–90 wide give
 			// Left 10 and Width 80.
 			CECommon.Structures.OcrWord newWord = new CECommon.Structures.OcrWord() {
@@ -424,7 +424,7 @@ namespace RenroRex {
 
 			// This returns the caller's wrapper that holds the merged alternative, not a new
 			// wrapper.
-			return alternatives.First(p => { return p.Alternative == mergedAlt; });
+			return alternatives.First(p => p.Alternative == mergedAlt);
 		}
 
 		#endregion

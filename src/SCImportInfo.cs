@@ -298,7 +298,7 @@ namespace RenroRex
 		public IReadOnlyCollection<SCImportField> ImportFields {
 			get {
 				// New wrappers are made on each read. They share the underlying import fields.
-				return Info.ImportFields.Select(p => { return new SCImportField() { Field = p }; }).ToList().AsReadOnly();
+				return Info.ImportFields.Select(p => new SCImportField() { Field = p }).ToList().AsReadOnly();
 			}
 		}
 
@@ -309,11 +309,11 @@ namespace RenroRex
 			get {
 				// Every child becomes a new SCDocument on each read, so identity checks between
 				// two reads fail.
-				return Info.Children.Select(p => { return new SCDocument(p); }).ToList().AsReadOnly();
+				return Info.Children.Select(p => new SCDocument(p)).ToList().AsReadOnly();
 			}
 		}
 
-		public List<System.Collections.Generic.KeyValuePair<string, string>> RuleLocatorPatternMatches {
+		public List<KeyValuePair<string, string>> RuleLocatorPatternMatches {
 			get {
 				// The live list is returned, so changes made by a script reach the import info.
 				return Info.RuleLocatorPatternMatches;

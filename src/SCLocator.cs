@@ -147,7 +147,7 @@ namespace RenroRex
                         // name.
                         foreach (IClassLocatorFieldResult result in classification.Results.OfType<IClassLocatorFieldResult>())
                         {
-                            alternatives.Add(new SCAlternative() { SubFields = classification.Fields.Select(field => { return new SCAlternativeSubField() {FieldName = field.Name, Alternative = new SCAlternative() { Alternative = new Alternative() { Value = result.GetValue(field.Name) } } }; }).ToList() });
+                            alternatives.Add(new SCAlternative() { SubFields = classification.Fields.Select(field => new SCAlternativeSubField() {FieldName = field.Name, Alternative = new SCAlternative() { Alternative = new Alternative() { Value = result.GetValue(field.Name) } } }).ToList() });
                         }
                         break;
                     case LocatorTypes.Fingerprint:
@@ -196,7 +196,7 @@ namespace RenroRex
         {
             // Runs on text with no documents and no process. It uses a fresh cancellation token,
             // so the run cannot be cancelled, and ".*" as the file criteria.
-            List<IAlternative> result = Locator.Execute(targetText, null, 0, new Progress<CECommon.Structures.ProgressMessage>(), new CancellationToken(), false, ".*", null, false);
+            List<IAlternative> result = Locator.Execute(targetText, null, 0, new Progress<ProgressMessage>(), new CancellationToken(), false, ".*", null, false);
             // A non-null result means a single-field locator. Multi-field types return null and
             // leave their results on the locator, which are then read back through Alternatives.
             if (result != null)
@@ -254,7 +254,7 @@ namespace RenroRex
 
                 // The process is dereferenced here, so a null batch throws, and the finally block
                 // still runs.
-                var result = Locator.Execute(null, documents.Select(p => p.Document).ToList(), 0, new Progress<CECommon.Structures.ProgressMessage>(), new CancellationToken(), false, fileCriteria, batch.DocProcess, false);
+                var result = Locator.Execute(null, documents.Select(p => p.Document).ToList(), 0, new Progress<ProgressMessage>(), new CancellationToken(), false, fileCriteria, batch.DocProcess, false);
                 //emulate CE Script Engine returning a list of alternatives for all locators other than table and zones
                 if (result != null)
                 {

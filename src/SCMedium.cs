@@ -93,7 +93,7 @@ namespace RenroRex {
 		public List<string> ValidationFileNames {
 			get {
 				// A copy of the names, so changing the list does not change the validation pages.
-				return Medium.ValidationPages.Select(p => { return p.FileName; }).ToList();
+				return Medium.ValidationPages.Select(p => p.FileName).ToList();
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace RenroRex {
 		/// </summary>
 		public IReadOnlyCollection<SCOcrResult> OcrResults {
 			get {
-				return Medium.OcrResults.Select(p => { return new SCOcrResult() { OcrResult = p }; }).ToList().AsReadOnly();
+				return Medium.OcrResults.Select(p => new SCOcrResult() { OcrResult = p }).ToList().AsReadOnly();
 			}
 		}
 
@@ -133,11 +133,11 @@ namespace RenroRex {
 			if (zonesToRemove == null || !zonesToRemove.Any()) {
 				return;
 			}
-			foreach (CECommon.Structures.OcrResult ocr in Medium.OcrResults) {
-				foreach (CECommon.Structures.OcrPage page in ocr.Pages) {
+			foreach (OcrResult ocr in Medium.OcrResults) {
+				foreach (OcrPage page in ocr.Pages) {
 					// The zone list is rebuilt for each page. Every page of every result is asked
 					// to remove the same lines.
-					page.RemoveZones(zonesToRemove.Select(p => { return p.OcrLine; }).ToList());
+					page.RemoveZones(zonesToRemove.Select(p => p.OcrLine).ToList());
 				}
 			}
 		}

@@ -8,12 +8,12 @@ namespace RenroRex {
 	/// </summary>
 	public sealed class SCOcrLine {
 
-		internal CECommon.Structures.OcrLine OcrLine;
+		internal OcrLine OcrLine;
 
 		public SCOcrLine() {
 			// A new wrapper starts with an empty line, so it is not null before a real line is
 			// assigned.
-			OcrLine = new CECommon.Structures.OcrLine();
+			OcrLine = new OcrLine();
 		}
 
 		public double Top {
@@ -60,7 +60,7 @@ namespace RenroRex {
 
 		public IReadOnlyCollection<SCOcrWord> Words {
 			get {
-				return OcrLine.Words.Select(p => { return new SCOcrWord() { OcrWord = p }; }).ToList().AsReadOnly();
+				return OcrLine.Words.Select(p => new SCOcrWord() { OcrWord = p }).ToList().AsReadOnly();
 			}
 		}
 

@@ -8,7 +8,7 @@ namespace RenroRex {
 	/// </summary>
 	public sealed class SCOcrPage {
 
-		internal CECommon.Structures.OcrPage OcrPage {
+		internal OcrPage OcrPage {
 			get;
 			set;
 		}
@@ -28,19 +28,19 @@ namespace RenroRex {
 
 		public IReadOnlyCollection<SCOcrLine> Lines {
 			get {
-				return OcrPage.Lines.Select(p => { return new SCOcrLine() { OcrLine = p }; }).ToList().AsReadOnly();
+				return OcrPage.Lines.Select(p => new SCOcrLine() { OcrLine = p }).ToList().AsReadOnly();
 			}
 		}
 
 		public IReadOnlyCollection<SCOcrBlock> Blocks {
 			get {
-				return OcrPage.Blocks.Select(p => { return new SCOcrBlock() { OcrBlock = p }; }).ToList().AsReadOnly();
+				return OcrPage.Blocks.Select(p => new SCOcrBlock() { OcrBlock = p }).ToList().AsReadOnly();
 			}
 		}
 
 		public IReadOnlyCollection<SCOcrWord> Words {
 			get {
-				return OcrPage.Words.Select(p => { return new SCOcrWord() { OcrWord = p }; }).ToList().AsReadOnly();
+				return OcrPage.Words.Select(p => new SCOcrWord() { OcrWord = p }).ToList().AsReadOnly();
 			}
 		}
 	}

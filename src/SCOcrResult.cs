@@ -9,7 +9,7 @@ namespace RenroRex {
 	/// </summary>
 	public sealed class SCOcrResult {
 
-		internal CECommon.Structures.OcrResult OcrResult {
+		internal OcrResult OcrResult {
 			get;
 			set;
 		}
@@ -25,7 +25,7 @@ namespace RenroRex {
 			Barcode,
 		}
 
-		public SCOcrResult.RecogResultTypes ResultType {
+		public RecogResultTypes ResultType {
 			get {
 				// The underlying type must be this nested enum, because the value is returned
 				// without conversion.
@@ -48,13 +48,13 @@ namespace RenroRex {
 		public IReadOnlyCollection<SCOcrPage> Pages {
 			get {
 				// A new list on each read, over the same underlying pages.
-				return OcrResult.Pages.Select(p => { return new SCOcrPage() { OcrPage = p }; }).ToList().AsReadOnly();
+				return OcrResult.Pages.Select(p => new SCOcrPage() { OcrPage = p }).ToList().AsReadOnly();
 			}
 		}
 
 		public IReadOnlyCollection<SCOcrLine> Lines {
 			get {
-				return OcrResult.Lines.Select(p => { return new SCOcrLine() { OcrLine = p }; }).ToList().AsReadOnly();
+				return OcrResult.Lines.Select(p => new SCOcrLine() { OcrLine = p }).ToList().AsReadOnly();
 			}
 		}
 	}
