@@ -330,7 +330,6 @@ namespace RenroRex
           int resultCount = 0;
           // Rows that fail to parse are skipped rather than aborting the lookup.
           csv.DefaultParseErrorAction = ParseErrorAction.AdvanceToNextLine; // Change the default behavior.
-          int fieldCount = csv.FieldCount;
           var headers = csv.GetFieldHeaders().ToList();
           var searchList = new List<int>();
           var columnList = new List<int>();
@@ -415,7 +414,6 @@ namespace RenroRex
 
 
         var dt = new System.Data.DataTable();
-        var fi = new FileInfo(FileName);
         string[]? data = null;
         int i = 0;
         while (i < 5)
@@ -474,8 +472,7 @@ namespace RenroRex
                   // Empty fields become DBNull so they behave as nulls in the filter.
                   if (vals[k] == "") vals[k] = null;
                 }
-                var rowData = vals;
-                dt.Rows.Add(rowData);
+                dt.Rows.Add(vals);
               }
             }
           }

@@ -37,8 +37,7 @@ namespace RenroRex
     public override List<SCResultRow> ExecuteLookup(Dictionary<string, string> searches)
     {
       // Always returns an empty list, so any search yields no rows.
-      var results = new List<SCResultRow>();
-      return results;
+      return new List<SCResultRow>();
     }
 
 

@@ -31,8 +31,6 @@ namespace CECommon
 
         public ParseErrorAction DefaultParseErrorAction { get; set; } = ParseErrorAction.ThrowException;
 
-        public int FieldCount => headers?.Length ?? record?.Length ?? 0;
-
         public string[] GetFieldHeaders() => headers ?? Array.Empty<string>();
 
         /// <summary>A row whose field count differs from the header's, or that is badly quoted, is malformed.</summary>
