@@ -6,15 +6,15 @@ namespace RenroRex {
 	/// </summary>
 	public class SCMailAddress {
 
-		internal IMailAddress IAddress {
+		internal IMailAddress MailAddress {
 			get;
 			set;
 		}
 
 		public SCMailAddress(object o) {
-			// A soft cast: an unsupported object leaves IAddress null, and the properties then
+			// A soft cast: an unsupported object leaves MailAddress null, and the properties then
 			// throw.
-			IAddress = o as IMailAddress;
+			MailAddress = o as IMailAddress;
 		}
 
 		/// <summary>
@@ -22,7 +22,7 @@ namespace RenroRex {
 		/// </summary>
 		public string DisplayName {
 			get {
-				return IAddress.DisplayName;
+				return MailAddress.DisplayName;
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace RenroRex {
 		/// </summary>
 		public string Address {
 			get {
-				return IAddress.Address;
+				return MailAddress.Address;
 			}
 		}
 
@@ -40,7 +40,7 @@ namespace RenroRex {
 		/// </summary>
 		public string User {
 			get {
-				return IAddress.User;
+				return MailAddress.User;
 			}
 		}
 

@@ -48,7 +48,7 @@ namespace RenroRex
 
         /// <summary>
         /// Returns null when no provider is attached, or an empty list when the provider has no
-        /// databases. A new wrapper is created on every call, so wrappers from separate calls are
+        /// locators. A new wrapper is created on every call, so wrappers from separate calls are
         /// different instances over the same host objects.
         /// </summary>
         public static List<SCLocator> GetLocatorsCollection()

@@ -155,9 +155,8 @@ public sealed class SCSelectionListResult
         static JsonDocument Parse(string text, string name) { try { return JsonDocument.Parse(text); } catch (JsonException e) { throw new ArgumentException(name + " is not valid JSON.", e); } }
         // Null and empty count as equal, so a cleared field matches a missing catalog value.
         static void Match(string? actual, string? expected, string field) => Require((actual ?? "") == (expected ?? ""), field + " conflicts with the catalog selection.");
-        // Raw value, so this local hides the property of the same name within this method.
-        var DecisionStatus = Get("DecisionStatus");
-        Require(DecisionStatus is "AutoMatch" or "Review" or "Unmatched", "Invalid DecisionStatus.");
+        var decisionStatus = Get("DecisionStatus");
+        Require(decisionStatus is "AutoMatch" or "Review" or "Unmatched", "Invalid DecisionStatus.");
         var keys = new[] { SuggestedProcessKey, SuggestedProcessKey2, SuggestedProcessKey3 };
         var titles = new[] { SuggestedProcessTitle, SuggestedProcessTitle2, SuggestedProcessTitle3 };
         Require(keys.Where(k => !string.IsNullOrEmpty(k)).Distinct(StringComparer.Ordinal).Count() == keys.Where(k => !string.IsNullOrEmpty(k)).Count(), "Duplicate main-process proposals.");
@@ -168,10 +167,10 @@ public sealed class SCSelectionListResult
             Require(i == 0 || string.IsNullOrEmpty(keys[i]) || !string.IsNullOrEmpty(keys[i - 1]), "Main-process proposals must be consecutive.");
             Match(titles[i], string.IsNullOrEmpty(keys[i]) ? null : mains[keys[i]!].Name, "SuggestedProcessTitle" + (i + 1));
         }
-        Require(DecisionStatus != "AutoMatch" || !string.IsNullOrEmpty(ProcessKey), "AutoMatch requires ProcessKey.");
-        Require(DecisionStatus == "AutoMatch" || string.IsNullOrEmpty(ProcessKey), "Only AutoMatch may set ProcessKey.");
+        Require(decisionStatus != "AutoMatch" || !string.IsNullOrEmpty(ProcessKey), "AutoMatch requires ProcessKey.");
+        Require(decisionStatus == "AutoMatch" || string.IsNullOrEmpty(ProcessKey), "Only AutoMatch may set ProcessKey.");
         if (!string.IsNullOrEmpty(ProcessKey)) Match(ProcessKey, SuggestedProcessKey, "ProcessKey");
-        Require(DecisionStatus != "Review" || !string.IsNullOrEmpty(SuggestedProcessKey), "Review requires a main-process proposal.");
+        Require(decisionStatus != "Review" || !string.IsNullOrEmpty(SuggestedProcessKey), "Review requires a main-process proposal.");
         foreach (var key in new[] { BaseSuggestedProcessKey, ClassifierSuggestedProcessKey })
             Require(string.IsNullOrEmpty(key) || key == "__unknown__" || mains.ContainsKey(key!), "Unknown component main-process key.");
         var proposal = string.IsNullOrEmpty(SuggestedProcessKey) ? null : mains[SuggestedProcessKey!];
@@ -181,7 +180,7 @@ public sealed class SCSelectionListResult
         Require(WorkProcessStatus is "Resolved" or "Ambiguous" or "InsufficientEvidence" or "NotConfigured" or "Disabled", "Invalid WorkProcessStatus.");
         if (WorkProcessStatus == "Resolved")
         {
-            Require(DecisionStatus != "Unmatched", "Unmatched cannot resolve a work process.");
+            Require(decisionStatus != "Unmatched", "Unmatched cannot resolve a work process.");
             Require(!string.IsNullOrEmpty(SuggestedWorkProcessKey) && works.TryGetValue(SuggestedWorkProcessKey!, out var work0) && work0.MainProcessKey == SuggestedProcessKey, "Invalid work-process/main-process combination.");
             var work = works[SuggestedWorkProcessKey!];
             Match(SuggestedWorkProcess, work.Name, "SuggestedWorkProcess"); Match(SuggestedWorkProcessId, work.SourceRecordId, "SuggestedWorkProcessId");
